@@ -1,0 +1,9 @@
+namespace MyTool.UnityComponents
+{
+    /// <summary>
+    /// 可点击的UI组件
+    /// </summary>
+    public interface IUIClickable
+    {
+    }
+}
