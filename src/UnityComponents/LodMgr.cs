@@ -206,9 +206,9 @@ namespace MyTool.UnityComponents
         /// <returns></returns>
         public static V LoadDta<V>(Dictionary<string, object> nameValue)
         {
-            // V needs a public parameterless constructor; for a struct, the fields are set on a
-            // boxed copy.
-            V v = Activator.CreateInstance<V>();
+            // V needs a public parameterless constructor; a struct is boxed once, so every field is
+            // set on the same box.
+            object v = Activator.CreateInstance<V>();
 
             // Only public instance fields are filled; properties and fields absent from the header
             // keep their defaults.
@@ -226,7 +226,7 @@ namespace MyTool.UnityComponents
                     }
                 }
             }
-            return v;
+            return (V)v;
         }
         /// <summary>
         /// 类型转换
