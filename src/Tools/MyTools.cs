@@ -19,10 +19,15 @@ namespace MyTool.Tools
             // Each call gets its own captured counter, so timers running at the same time share no
             // state.
             var StartTimeCount = 0f;
-            // Tweens a throwaway float from 0 to TimeCount over TimeCount seconds, so only the
-            // duration matters; Timer(3, ...) fires after 3 s. It runs on scaled time, so it stops
-            // while Time.timeScale is 0.
-            return DOTween.To(() => StartTimeCount, a => StartTimeCount = a, TimeCount, TimeCount)
+            var SecondCount = 0;
+            // Tweens the seconds passed from 0 to TimeCount over TimeCount seconds; Timer(3, ...)
+            // calls shortcuts with 1, 2 and 3, then overCallback after 3 s. It runs on scaled time,
+            // so it stops while Time.timeScale is 0.
+            return DOTween.To(() => StartTimeCount, a =>
+            {
+                StartTimeCount = a;
+                while (SecondCount < (int)a) shortcuts?.Invoke(++SecondCount);
+            }, TimeCount, TimeCount)
             .OnComplete(() =>
             {
                 overCallback?.Invoke();
