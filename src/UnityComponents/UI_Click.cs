@@ -12,7 +12,7 @@ namespace MyTool.UnityComponents
     /// Pointer handler that scales and tints its Graphic, plays a sound, and forwards each event to
     /// inspector-assigned callbacks. Every handler is gated by IsEnable.
     /// </summary>
-    public class UI_Click : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler, IPointerUpHandler, IUIClickable
+    public class UI_Click : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler, IPointerUpHandler, IDragHandler, IUIClickable
     {
         /// <summary>
         /// Subclasses can override this to add conditions; the base version only reflects the
@@ -33,7 +33,7 @@ namespace MyTool.UnityComponents
         #endregion
         [Serializable] public class Cellbacks
         {
-            public Callback cellback;
+            public Callback cellback = new Callback();
         }
         public AudioSource customAudioSource;
         public AudioClip customAudioClip;
@@ -87,12 +87,12 @@ namespace MyTool.UnityComponents
 
         public void ClearAllEvents()
         {
-            Action_OnPointerEnter = null;
-            Action_OnPointerExit = null;
-            Action_OnDrag = null;
-            Action_OnPointerClick = null;
-            Action_OnPointerDown = null;
-            Action_OnPointerUp = null;
+            Action_OnPointerEnter = new Cellbacks();
+            Action_OnPointerExit = new Cellbacks();
+            Action_OnDrag = new Cellbacks();
+            Action_OnPointerClick = new Cellbacks();
+            Action_OnPointerDown = new Cellbacks();
+            Action_OnPointerUp = new Cellbacks();
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -172,7 +172,7 @@ namespace MyTool.UnityComponents
         public virtual void OnPointerExit(PointerEventData eventData)
         {
             if (IsEnable == false) return;
-            if (effectEnter)
+            if (effectExit)
             {
 
                 tweener?.Kill();
