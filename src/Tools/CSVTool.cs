@@ -13,10 +13,10 @@ namespace MyTool.Tools
         /// </summary>
         public static Encoding GetType(string path)
         {
-            byte[] bom = new byte[3];
+            byte[] bom = new byte[2];
             using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
-                fileStream.Read(bom, 0, 3);
+                fileStream.Read(bom, 0, 2);
             }
             if (bom[0] == 0xFF && bom[1] == 0xFE)
             {
