@@ -144,6 +144,11 @@ namespace DG.Tweening
             return DOTween.To(() => target.position, v => target.position = v, endValue, duration, Lerp);
         }
 
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration, Lerp);
+        }
+
         static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);

@@ -20,6 +20,16 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 operator +(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        }
+
+        public static Vector3 operator -(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
@@ -113,7 +123,15 @@ namespace UnityEngine
     {
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
         public Vector3 localPosition;
-        public Vector3 position { get { return localPosition; } set { localPosition = value; } }
+        public Transform parent;
+        /// <summary>
+        /// World position adds the parents' positions; rotation and scale are not modelled.
+        /// </summary>
+        public Vector3 position
+        {
+            get { return parent == null ? localPosition : parent.position + localPosition; }
+            set { localPosition = parent == null ? value : value - parent.position; }
+        }
     }
 
     public class AudioClip

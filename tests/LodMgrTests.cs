@@ -74,6 +74,17 @@ namespace MyTool.Tests
         }
 
         [Fact]
+        public void A_table_with_a_short_row_throws_and_is_closed()
+        {
+            Write("Short", "id:int,name:string\n1\n", Encoding.UTF8);
+            string file = Path.Combine(root, "Databases", "Short.csv");
+            Assert.Throws<System.IndexOutOfRangeException>(() => LodMgr.LoadDataDic(new Dictionary<int, Row>(), "id", "Short"));
+            new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            Assert.Throws<System.IndexOutOfRangeException>(() => LodMgr.LoadDataList(new List<Row>(), "Short"));
+            new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+        }
+
+        [Fact]
         public void GetCsvEntityClass_makes_the_named_type()
         {
             Assert.IsType<Item>(LodMgr.GetCsvEntityClass(typeof(Item).AssemblyQualifiedName));

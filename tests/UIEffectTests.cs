@@ -40,13 +40,20 @@ namespace MyTool.Tests
         }
 
         [Fact]
-        public void DoPosition_opens_to_the_target_position()
+        public void DoPosition_opens_to_the_target_position_then_closes_back_under_a_moved_parent()
         {
             UI_Effect effect = MakePanel();
+            effect.targetObj.transform.parent = new GameObject("Canvas").transform;
+            effect.targetObj.transform.parent.localPosition = new Vector3(400f, 300f, 0f);
             effect.DoPosition();
             Engine.Frame(0.2f);
             Assert.True(effect.targetObj.activeSelf);
             Assert.Equal(new Vector3(0f, 100f, 0f), effect.targetObj.transform.localPosition);
+
+            effect.DoPosition();
+            Engine.Frame(0.2f);
+            Assert.Equal(restPosition, effect.targetObj.transform.localPosition);
+            Assert.False(effect.targetObj.activeSelf);
         }
 
         [Fact]

@@ -49,11 +49,11 @@ namespace MyTool.UnityComponents
             Encoding code = CSVTool.GetType(csvFile);
 
             //创建文件流
-            FileStream fileStream = new FileStream(csvFile, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(csvFile, FileMode.Open, FileAccess.Read);
 
             //创建读取流
            
-            StreamReader sr = new StreamReader(fileStream, code);
+            using StreamReader sr = new StreamReader(fileStream, code);
             //读取str
             string str = "";
             //读取的当前字段
@@ -113,16 +113,15 @@ namespace MyTool.UnityComponents
 
                 }
 
-                // This runs once for every row and writes each key to the error log.
-                Debug.LogError((K)_k);
+                // This runs once for every row and writes each key to the log.
+                Debug.Log((K)_k);
                 V v = LoadDta<V>(nameValue);
                 // A repeated key in the table throws, because Add does not overwrite existing
                 // entries.
                 _dic.Add((K)_k, v);
 
             }
-            // An exception thrown while parsing skips these Close calls, so the file handle stays
-            // open until it is finalized.
+            // The using declarations above also close the file when parsing throws.
             sr.Close();
             fileStream.Close();
             #endregion
@@ -141,11 +140,11 @@ namespace MyTool.UnityComponents
             string csvFile = filePath + _csvName + ".csv";
             Encoding code = CSVTool.GetType(csvFile);
             //创建文件流
-            FileStream fileStream = new FileStream(csvFile, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(csvFile, FileMode.Open, FileAccess.Read);
 
             //创建读取流
             
-            StreamReader sr = new StreamReader(fileStream, code);
+            using StreamReader sr = new StreamReader(fileStream, code);
 
             //读取str
             string str = "";

@@ -94,11 +94,11 @@ namespace MyTool.UnityComponents
             {
                 targetObj.SetActive(active);
                 //采用DoTween插件,变化的目标物体,目标坐标大小, 变化用时
-                targetObj.transform.DOMove(UEP.targetPosition, time);
+                targetObj.transform.DOLocalMove(UEP.targetPosition, time);
             }
             else
             {
-                targetObj.transform.DOMove(UEP.oldPosition, time).onComplete = () => { targetObj.SetActive(active); };
+                targetObj.transform.DOLocalMove(UEP.oldPosition, time).onComplete = () => { targetObj.SetActive(active); };
             }
             for (int i = 0; i < off_Other_Effect.Length; i++)
             {
