@@ -12,21 +12,21 @@ namespace MyTool.Tools
         /// 定时器
         /// </summary>
         /// <param name="TimeCount">延时总时间</param>
-        /// <param name="shortcuts">每秒执行的回调</param>
+        /// <param name="secondCallback">每秒执行的回调</param>
         /// <param name="overCallback">时间到后执行的回调</param>
-        public static Tween Timer(float TimeCount, CallbackFloat shortcuts, Action overCallback)
+        public static Tween Timer(float TimeCount, CallbackFloat secondCallback, Action overCallback)
         {
             // Each call gets its own captured counter, so timers running at the same time share no
             // state.
             var StartTimeCount = 0f;
             var SecondCount = 0;
             // Tweens the seconds passed from 0 to TimeCount over TimeCount seconds; Timer(3, ...)
-            // calls shortcuts with 1, 2 and 3, then overCallback after 3 s. It runs on scaled time,
-            // so it stops while Time.timeScale is 0.
+            // calls secondCallback with 1, 2 and 3, then overCallback after 3 s. It runs on scaled
+            // time, so it stops while Time.timeScale is 0.
             return DOTween.To(() => StartTimeCount, a =>
             {
                 StartTimeCount = a;
-                while (SecondCount < (int)a) shortcuts?.Invoke(++SecondCount);
+                while (SecondCount < (int)a) secondCallback?.Invoke(++SecondCount);
             }, TimeCount, TimeCount)
             .OnComplete(() =>
             {
@@ -36,7 +36,7 @@ namespace MyTool.Tools
         /// <summary>
         /// 定时器,循环版本
         /// </summary>
-        public static Tween TimerLoop(float TimeCount, Callback shortcuts)
+        public static Tween TimerLoop(float TimeCount, Callback callback)
         {
             var StartTimeCount = 0f;
             // SetLoops(-1) repeats forever and OnStepComplete fires every cycle, e.g. every 2 s
@@ -44,7 +44,7 @@ namespace MyTool.Tools
             return DOTween.To(() => StartTimeCount, a => StartTimeCount = a, TimeCount, TimeCount)
                 .OnStepComplete(() =>
                 {
-                    shortcuts?.Invoke();
+                    callback?.Invoke();
                 })
                 .SetLoops(-1);
         }

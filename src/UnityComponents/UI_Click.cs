@@ -55,12 +55,12 @@ namespace MyTool.UnityComponents
         /// Captured once in Awake. Pointer-up always tints back to this, so colour changes made
         /// elsewhere afterwards are undone on release.
         /// </summary>
-        Color nowColor;//记录初始颜色，关闭时用来进行还原
+        Color initColor;//记录初始颜色，关闭时用来进行还原
         void Awake()
         {
             // A Graphic must be on this object, because the next line reads its colour.
             graphic = graphic == null ? gameObject.GetComponent<Graphic>() : graphic;
-            nowColor = graphic.color;
+            initColor = graphic.color;
             zoomTargetTrans = transform;
             // The AudioSource is only created if music is on at Awake. Turning music on later
             // relies on customAudioSource already being assigned.
@@ -148,7 +148,7 @@ namespace MyTool.UnityComponents
             }
             if (color)
             {
-                graphic.DOColor(nowColor, .15f);
+                graphic.DOColor(initColor, .15f);
             }
             Action_OnPointerUp.cellback?.Invoke();
         }

@@ -28,7 +28,7 @@ namespace MyTool.UnityComponents
         public UI_EffectScale UES;
         public UI_EffectPosition UEP;
         Vector3 recoverScale;
-        Vector3 recoverPostiton;
+        Vector3 recoverPosition;
 
         /// <summary>
         /// Recover returns to these rest values from Start, not to whatever the values were when it
@@ -37,14 +37,14 @@ namespace MyTool.UnityComponents
         private void Start()
         {
             recoverScale = targetObj.transform.localScale;
-            recoverPostiton = targetObj.transform.localPosition;
+            recoverPosition = targetObj.transform.localPosition;
             if (UES != null)
             {
                 UES.oldScale = recoverScale;
             }
             if (UEP != null)
             {
-                UEP.oldPosition = recoverPostiton;
+                UEP.oldPosition = recoverPosition;
             }
         }
 
@@ -60,7 +60,7 @@ namespace MyTool.UnityComponents
             }
             if (UEP != null)
             {
-                targetObj.transform.localPosition = recoverPostiton;
+                targetObj.transform.localPosition = recoverPosition;
             }
             targetObj.SetActive(active);
             this.active = active;
