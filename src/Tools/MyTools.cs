@@ -82,7 +82,7 @@ namespace MyTool.Tools
         /// </summary>
         public static bool Raycast(this Ray ray, out RaycastHit hit, float distance, LayerMask layerMask)
         {
-            return Physics.Raycast(ray, out hit, distance, (int)layerMask);
+            return Physics.Raycast(ray, out hit, distance, layerMask);
         }
         #endregion
     }

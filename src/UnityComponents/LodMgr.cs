@@ -114,7 +114,7 @@ namespace MyTool.UnityComponents
                 }
 
                 // This runs once for every row and writes each key to the log.
-                Debug.Log((K)_k);
+                Debug.Log(_k);
                 V v = LoadDta<V>(nameValue);
                 // A repeated key in the table throws, because Add does not overwrite existing
                 // entries.
